@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so it adds no behaviour to its object.
+/// </summary>
+[System.Serializable]
+public class ControlChallenges : MonoBehaviour
+{
+
+
+}

@@ -1,0 +1,193 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using DarkTonic.MasterAudio;
+using UnityEngine;
+
+[Serializable]
+public partial class ControlShoot : MonoBehaviour
+{
+	public bool isListeningForReleaseTap;
+
+	public RaycastHit hit;
+
+	public int touchCount;
+
+	public Vector2 touchStartPos;
+
+	public Transform plasmaShot;
+
+	public Transform laserShot;
+
+	public Transform lightningShot;
+
+	public Transform turretMain;
+
+	public Transform turretSecondary;
+
+	public float plasmaShotDamage;
+
+	public float plasmaShotSpeed;
+
+	public float plasmaShotMass;
+
+	public Material beamMat;
+
+	public Transform chargeBar;
+
+	public float chargeConsume;
+
+	public float chargeRate;
+
+	[NonSerialized]
+	public static ControlShoot ins;
+
+	private bool isOutOfPlasma;
+
+	public virtual void Awake()
+	{
+		ins = this;
+	}
+
+	public virtual void Start()
+	{
+		// With the upgrade, each shot costs 10% less and the bar refills 20% faster.
+		if (Settings.ins.isUpgraded)
+		{
+			chargeConsume *= 0.9f;
+			chargeRate *= 1.2f;
+		}
+	}
+
+	/// <summary>
+	/// A second finger takes precedence over the first; with no touches the default Touch is used,
+	/// whose phase is Began, so the GUI-button check and raycast still gate the shot.
+	/// </summary>
+	public virtual void Update()
+	{
+		Touch touch = default(Touch);
+		if (Input.touchCount == 1)
+		{
+			touch = Input.GetTouch(0);
+		}
+		if (Input.touchCount > 1)
+		{
+			touch = Input.GetTouch(1);
+		}
+		if (touch.phase == TouchPhase.Began && !ControlGUI.ins.isButtonHit)
+		{
+			touchStartPos = Input.mousePosition;
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			RaycastHit[] array = null;
+			array = Physics.RaycastAll(ray, 100f);
+			if (array.Length > 0)
+			{
+				// Keeps the enemy whose screen position lies nearest the touch, so overlapping
+				// colliders resolve to the one the player aimed at.
+				for (int i = 0; i < array.Length; i++)
+				{
+					if ((bool)(UnityEngine.Object)hit.transform)
+					{
+						if (array[i].transform.gameObject.tag == "enemy" && (Camera.main.WorldToScreenPoint(array[i].transform.position) - (Vector3)touch.position).magnitude < (Camera.main.WorldToScreenPoint(hit.transform.position) - (Vector3)touch.position).magnitude)
+						{
+							hit = array[i];
+						}
+					}
+					else if (array[i].transform.gameObject.tag == "enemy")
+					{
+						hit = array[i];
+					}
+				}
+				// Each press gets its own number, so an older coroutine cannot close the release
+				// window opened by a newer press.
+				touchCount++;
+				StartCoroutine(ListenForReleaseTap(touchCount));
+			}
+		}
+		if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && !ControlGUI.ins.isButtonHit && isListeningForReleaseTap && (bool)(UnityEngine.Object)hit.transform && !ControlLevel.ins.isGameOver)
+		{
+			// A release counts as a tap only if the finger moved less than twice
+			// Settings.ins.point; larger moves are treated as drags and fire nothing.
+			if ((touchStartPos - (Vector2)Input.mousePosition).magnitude < Settings.ins.point * 2f)
+			{
+				Shoot();
+			}
+			// Clearing the target means the next release cannot fire at a stale enemy.
+			hit = default(RaycastHit);
+		}
+		((UISlider)chargeBar.GetComponent(typeof(UISlider))).value = ((UISlider)chargeBar.GetComponent(typeof(UISlider))).value + Time.deltaTime / 100f * chargeRate;
+	}
+
+	/// <summary>
+	/// Opens a 0.2 second window in which a release counts as a tap. Only the latest press may
+	/// close it.
+	/// </summary>
+	public virtual IEnumerator ListenForReleaseTap(int tc)
+	{
+		isListeningForReleaseTap = true;
+		yield return new WaitForSeconds(0.2f);
+		if (tc == touchCount)
+		{
+			isListeningForReleaseTap = false;
+		}
+	}
+
+	public virtual void Shoot()
+	{
+		FunctionsOfEnemy functionsOfEnemy = (FunctionsOfEnemy)hit.transform.GetComponent(typeof(FunctionsOfEnemy));
+		// Lightning takes priority over laser and plasma, and an enemy already linked by lightning
+		// falls through to the other shot types.
+		if (ControlPowerups.ins.isLightningActive != 0 && !((FunctionsOfEnemy)functionsOfEnemy.GetComponent(typeof(FunctionsOfEnemy))).connectedLightning)
+		{
+			StartCoroutine(functionsOfEnemy.LightningHit(turretMain));
+			ControlPowerups.ins.isLightningActive--;
+			if (ControlPowerups.ins.isLightningActive == 0)
+			{
+				UnityEngine.Object.Destroy(ControlPowerups.ins.lightningGlow.gameObject);
+			}
+			MasterAudio.PlaySoundAndForget("lightningShot", 1f);
+		}
+		else if (ControlPowerups.ins.isLaserActive != 0)
+		{
+			// One laser per enemy; a tap on an enemy that already has one does nothing.
+			if (!((UnityEngine.Object)functionsOfEnemy.connectedLaser))
+			{
+				Transform obj = (Transform)UnityEngine.Object.Instantiate(laserShot);
+				((FunctionsOfLaser)obj.GetComponent(typeof(FunctionsOfLaser))).source = turretMain;
+				((FunctionsOfLaser)obj.GetComponent(typeof(FunctionsOfLaser))).target = hit.transform;
+				((FunctionsOfEnemy)hit.transform.GetComponent(typeof(FunctionsOfEnemy))).LaserHit(obj);
+				MasterAudio.PlaySoundAndForget("laserShot", 1f);
+			}
+		}
+		else
+		{
+			// The bar runs 0 to 1 while chargeConsume is in percent, so a chargeConsume of 10
+			// costs 0.1 of the bar.
+			float remainingCharge = ((UISlider)chargeBar.GetComponent(typeof(UISlider))).value - chargeConsume / 100f;
+			// A shot that would leave the bar at exactly zero is refused as well.
+			if (!(remainingCharge > 0f))
+			{
+				// The sound and alert play once per empty spell; the help prompt repeats on every
+				// refused tap.
+				if (!isOutOfPlasma)
+				{
+					MasterAudio.PlaySoundAndForget("outOfPlasma", 1f);
+					NotificationCenter.DefaultCenter().PostNotification(this, "AlertChargeBar");
+				}
+				isOutOfPlasma = true;
+				ControlGUI.ins.TriggerHelpChargeBar();
+				return;
+			}
+			((UISlider)chargeBar.GetComponent(typeof(UISlider))).value = ((UISlider)chargeBar.GetComponent(typeof(UISlider))).value - chargeConsume / 100f;
+			isOutOfPlasma = false;
+			GenerateShot(turretMain.position);
+			// Multi-shot fires a second plasma from the secondary turret for the same single
+			// charge cost.
+			if (ControlPowerups.ins.isPlasmaMultiActive != 0)
+			{
+				GenerateShot(turretSecondary.position);
+			}
+		}
+		isListeningForReleaseTap = false;
+	}
+}

@@ -1,0 +1,58 @@
+[System.Serializable]
+public class FadeInLevel : UnityEngine.MonoBehaviour
+{
+    public bool isFading;
+
+    public UnityEngine.Texture2D theTexture;
+
+    private float StartTime;
+
+    public FadeInLevel()
+    {
+    }
+
+    public virtual void Start()
+    {
+
+    }
+
+    public virtual void OnLevelWasLoaded()
+    {
+
+        this.StartTime = UnityEngine.Time.time;
+        this.isFading = true;
+    }
+
+    public virtual void Update()
+    {
+
+    }
+
+    public virtual void OnGUI()
+    {
+
+        if (this.isFading)
+        {
+            // Lower depth draws over other GUI.
+            UnityEngine.GUI.depth = -10;
+
+            UnityEngine.GUI.color = UnityEngine.Color.black;
+            // Lerp clamps time to 0..1, so alpha falls from 1 to exactly 0 over one second; 0.25 s
+            // gives 0.75.
+            float _A = UnityEngine.Mathf.Lerp(1.0f, 0.0f, (UnityEngine.Time.time - this.StartTime));
+            UnityEngine.Color Black = UnityEngine.GUI.color;
+            Black.a = _A;
+            UnityEngine.GUI.color = Black;
+
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height), theTexture);
+
+            // Exact comparison holds because clamped Lerp returns exactly 0 after one second.
+            if (UnityEngine.GUI.color.a == 0)
+                this.isFading = false;
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+[System.Serializable]
+public class GameManager : MonoBehaviour
+{
+	public virtual void  Awake (){
+			if (FindObjectOfType(typeof(GameManager))) {
+			}
+			// This object is kept alive across scene loads.
+			DontDestroyOnLoad(this);
+		}
+	
+	public virtual void  Start (){
+	}
+	
+	public virtual void  Update (){
+	}
+}
