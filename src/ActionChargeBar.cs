@@ -24,4 +24,9 @@ public partial class ActionChargeBar : MonoBehaviour
 		((UISlider)GetComponent (typeof(UISlider))).value = 1;
 		AlertChargeBar ();
 	}
+
+	public virtual void AlertChargeBar ()
+	{
+		((Animation)GetComponent (typeof(Animation))).Play ();
+	}
 }

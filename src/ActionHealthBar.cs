@@ -18,4 +18,9 @@ public class ActionHealthBar : MonoBehaviour
 	public virtual void Update ()
 	{
 	}
+
+	public virtual void RefreshBar ()
+	{
+		slider.value = (float)functionsOfStation.life / functionsOfStation.maxLife;
+	}
 }

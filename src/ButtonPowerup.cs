@@ -29,6 +29,15 @@ public class ButtonPowerup : MonoBehaviour
 	}
 
 
+	/// <summary>
+	/// Once its duration has passed after the click, the used button leaves its slot.
+	/// </summary>
+	public virtual void Update ()
+	{
+		if (isStarted && Time.time - startTime > duration)
+			NotificationCenter.DefaultCenter ().PostNotification (this, "RemoveButton");
+	}
+
 	public virtual void OnClick ()
 	{
 		// Only the first click posts. isStarted is never reset here, so each button fires once.

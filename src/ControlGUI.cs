@@ -143,6 +143,38 @@ public partial class ControlGUI : MonoBehaviour
         SortButtons();
         TriggerHelpPowerups();
     }
+    /// <summary>
+    /// Lays out one slot per available slot, 85 apart like the buttons that fill them.
+    /// </summary>
+    public virtual void SetSlots()
+    {
+        int slotCount = Settings.ins.slotsInLiteVersion;
+        if (Settings.ins.isUpgraded)
+            slotCount = Settings.ins.slotsInFullVersion;
+        Vector3 pos = Vector3.zero;
+        for (int i = 0; i < slotCount; i++)
+        {
+            slots = NGUITools.AddChild(slotHolder, slotPrefab.gameObject).transform;
+            slots.localPosition = pos;
+            pos.x += 85;
+        }
+    }
+    public virtual void SendWeaponAlert(GameObject powerup)
+    {
+        ((UILabel)powerupAlertText.GetComponent(typeof(UILabel))).text = ((FunctionsOfPowerup)powerup.GetComponent(typeof(FunctionsOfPowerup))).powerupName;
+    }
+    public virtual void UpdateScore(Notification noti)
+    {
+        ((UILabel)scoreText.GetComponent(typeof(UILabel))).text = noti.data.ToString();
+    }
+    public virtual void SendAlert(Notification noti)
+    {
+        ((UILabel)alertText.GetComponent(typeof(UILabel))).text = noti.data.ToString();
+    }
+    public virtual void SendWaveAlert(Notification noti)
+    {
+        ((UILabel)waveText.GetComponent(typeof(UILabel))).text = noti.data.ToString();
+    }
     public virtual void SortButtons()
     {
         Transform buttons = GameObject.Find("PowerupButtons").transform;

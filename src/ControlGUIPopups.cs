@@ -16,6 +16,7 @@ public class ControlGUIPopups : MonoBehaviour
 
     public virtual void Start()
     {
+        NotificationCenter.DefaultCenter().AddObserver(this, "UntoggleAll");
     }
 
     /// <summary>

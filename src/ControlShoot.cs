@@ -190,4 +190,36 @@ public partial class ControlShoot : MonoBehaviour
 		}
 		isListeningForReleaseTap = false;
 	}
+
+	/// <summary>
+	/// Sends one plasma shot from position toward the enemy being shot; the active plasma power-ups
+	/// make it stronger (double damage), faster (double speed) or heavier (knockback).
+	/// </summary>
+	public virtual void GenerateShot(Vector3 position)
+	{
+		Transform shot = (Transform)UnityEngine.Object.Instantiate(plasmaShot, position, Quaternion.identity);
+		float damage = plasmaShotDamage;
+		float speed = plasmaShotSpeed;
+		float mass = plasmaShotMass;
+		string sound = "plasmaShot";
+		if (ControlPowerups.ins.isPlasmaStrongActive != 0)
+		{
+			damage *= 2f;
+			sound = "plasmaShotStrong";
+		}
+		if (ControlPowerups.ins.isPlasmaFastActive != 0)
+		{
+			speed *= 2f;
+			sound = "plasmaShotFast";
+		}
+		if (ControlPowerups.ins.isPlasmaKnockbackActive != 0)
+		{
+			mass += 1000f;
+			sound = "plasmaShotKnockback";
+		}
+		((FunctionsOfProjectile)shot.GetComponent(typeof(FunctionsOfProjectile))).damage = damage;
+		shot.GetComponent<Rigidbody>().mass = mass;
+		shot.GetComponent<Rigidbody>().velocity = (hit.transform.position - position).normalized * speed;
+		MasterAudio.PlaySoundAndForget(sound, 1f);
+	}
 }

@@ -3,6 +3,7 @@ using System.Collections;
 using DarkTonic.MasterAudio;
 using UnityEngine;
 using UnityScript.Lang;
+using Array = UnityScript.Lang.Array;
 
 [Serializable]
 public class ControlWave : MonoBehaviour

@@ -48,7 +48,7 @@ public class GenerateEnemies : MonoBehaviour
 	}
 	
 	public virtual float  GetMinEnemyGroupHazard (){
-		var minEnemyGroupHazard = 0f;
+		var minEnemyGroupHazard = GetMaxEnemyGroupHazard();
 		foreach (Transform enemy in enemyGroupsAll) {
 			if (((FunctionsOfEnemyGroups) enemy.GetComponent( typeof(FunctionsOfEnemyGroups) )).hazardOfEnemyGroup < minEnemyGroupHazard)
 				minEnemyGroupHazard = ((FunctionsOfEnemyGroups) enemy.GetComponent( typeof(FunctionsOfEnemyGroups) )).hazardOfEnemyGroup;
