@@ -22,14 +22,13 @@ namespace UnityEngine
 		/// <summary>Registers the builder that Application.LoadLevel(name) runs.</summary>
 		public static void Scene(string name, Action builder) => World.scenes[name] = builder;
 
-		/// <summary>Marks a built object as an asset: outside the scene, never woken, kept on loads.</summary>
+		/// <summary>Marks a built object, with all that is or will be built under it, as an asset:
+		/// outside the scene, never woken, kept on loads.</summary>
 		public static GameObject Prefab(GameObject prefab)
 		{
-			foreach (var g in Tree(prefab)) { g.asset = true; World.objects.Remove(g); }
+			prefab.asset = true;
 			return prefab;
 		}
-
-		static IEnumerable<GameObject> Tree(GameObject g) => new[] { g }.Concat(g.transform.children.SelectMany(c => Tree(c.gameObject)));
 
 		public static void Step(int frames = 1)
 		{

@@ -47,6 +47,7 @@ namespace UnityEngine
 			World.objects.Add(this);
 		}
 
+		internal bool IsAsset => transform.root.gameObject.asset;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (transform.p is null || transform.p.gameObject.activeInHierarchy);
 
@@ -74,7 +75,7 @@ namespace UnityEngine
 			if (active == value) return;
 			var was = activeInHierarchy;
 			active = value;
-			if (!pending && !asset && was != activeInHierarchy) World.Activate(this, value);
+			if (!pending && !IsAsset && was != activeInHierarchy) World.Activate(this, value);
 		}
 
 		public void SendMessage(string methodName) => World.Send(this, methodName, null, false);

@@ -26,7 +26,7 @@ namespace UnityEngine
 			public double until;
 		}
 
-		internal static IEnumerable<GameObject> Live() => objects.Where(g => !g.destroyed).ToList();
+		internal static IEnumerable<GameObject> Live() => objects.Where(g => !g.destroyed && !g.IsAsset).ToList();
 
 		static IEnumerable<MonoBehaviour> Running() =>
 			Live().Where(g => g.awake && g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
@@ -200,6 +200,7 @@ namespace UnityEngine
 		{
 			var name = pendingLevel;
 			pendingLevel = null;
+			objects.RemoveAll(g => g.IsAsset);
 			foreach (var g in Live().Where(g => g.transform.p is null && !g.keep).ToList()) DestroyNow(g);
 			scenes[name]();
 			Application.loadedLevelName = name;
