@@ -44,6 +44,16 @@ public abstract class Play
 	protected static FunctionsOfStation Station => Find("SpaceStation").GetComponent<FunctionsOfStation>();
 	protected static float Charge { get => Find("ChargeBar").GetComponent<UISlider>().value; set => Find("ChargeBar").GetComponent<UISlider>().value = value; }
 
+	/// <summary>A round with no generated enemies and one group placed at position.</summary>
+	protected static Transform RoundWith(int group, Vector3 position, bool helpSeen = true)
+	{
+		LoadGame(helpSeen);
+		GenerateEnemies.ins.allowedToGenerate = false;
+		var clone = Spawn(group, position);
+		Host.Step(2);
+		return clone;
+	}
+
 	/// <summary>A clone of one of the scene's enemy group prefabs, placed and facing the station.</summary>
 	protected static Transform Spawn(int group, Vector3 position)
 	{

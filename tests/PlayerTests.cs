@@ -62,10 +62,8 @@ public class PlayerTests : Play
 	[Fact]
 	public void KilledGroupDropsAPowerupThatBecomesAButton()
 	{
-		LoadGame(helpSeen: false);
-		GenerateEnemies.ins.allowedToGenerate = false;
+		var row = RoundWith(0, new Vector3(0, 0, 15), helpSeen: false);
 		var cruiser = Spawn(2, new Vector3(0, 15, 0));
-		var row = Spawn(0, new Vector3(0, 0, 15));
 		Host.Step(2);
 		Enemies(cruiser)[0].EnemyDeath(false);
 		Host.Step(4);
@@ -101,9 +99,7 @@ public class PlayerTests : Play
 	[Fact]
 	public void LaserDrainsTheTappedEnemyAndLightningChainsOneChargeATap()
 	{
-		LoadGame();
-		GenerateEnemies.ins.allowedToGenerate = false;
-		var row = Spawn(0, new Vector3(0, 0, 20));
+		var row = RoundWith(0, new Vector3(0, 0, 20));
 		Press(Pickup("laser"));
 		Host.Step();
 		var target = Enemies(row)[1];
@@ -128,10 +124,8 @@ public class PlayerTests : Play
 	[Fact]
 	public void EnemiesDetachScatterAndLeaveBeyondFifty()
 	{
-		LoadGame();
-		GenerateEnemies.ins.allowedToGenerate = false;
-		var row = Spawn(0, new Vector3(0, 0, 20));
-		Host.Step(3);
+		var row = RoundWith(0, new Vector3(0, 0, 20));
+		Host.Step();
 		var enemy = Enemies(row)[0];
 		enemy.DetachFromGroup("collision");
 		Assert.True(enemy.isDetached);

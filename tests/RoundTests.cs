@@ -57,9 +57,7 @@ public class RoundTests : Play
 	[Fact]
 	public void FormationsMoveSpinSwayAndFaceTheirWay()
 	{
-		LoadGame();
-		GenerateEnemies.ins.allowedToGenerate = false;
-		var row = Spawn(0, new Vector3(0, 0, 20));
+		var row = RoundWith(0, new Vector3(0, 0, 20));
 		var ring = Spawn(1, new Vector3(0, 20, 0));
 		var cruiser = Spawn(2, new Vector3(20, 0, 0));
 		Host.Step(2);
@@ -88,10 +86,7 @@ public class RoundTests : Play
 	[Fact]
 	public void PlasmaTapShootsTheEnemyDamagesFlashesAndKills()
 	{
-		LoadGame();
-		GenerateEnemies.ins.allowedToGenerate = false;
-		var row = Spawn(0, new Vector3(0, 0, 20));
-		Host.Step(2);
+		var row = RoundWith(0, new Vector3(0, 0, 20));
 		var target = Enemies(row)[1];
 		Tap(target);
 		Assert.True(Logged("Sound plasmaShot"));
@@ -118,10 +113,7 @@ public class RoundTests : Play
 	[Fact]
 	public void ScoreAddsKillsPaysCombosAndSavesTheKillTotal()
 	{
-		LoadGame();
-		GenerateEnemies.ins.allowedToGenerate = false;
-		var enemies = Enemies(Spawn(0, new Vector3(0, 0, 25)));
-		Host.Step(2);
+		var enemies = Enemies(RoundWith(0, new Vector3(0, 0, 25)));
 		enemies[0].life = 0;
 		Host.Step();
 		Assert.Equal("20", Label("ScoreText"));
@@ -140,9 +132,7 @@ public class RoundTests : Play
 	[Fact]
 	public void StationHitCostsTheEnemysLifeAndAtZeroOpensTheAdWindow()
 	{
-		LoadGame();
-		GenerateEnemies.ins.allowedToGenerate = false;
-		Spawn(0, new Vector3(0, 0, 6));
+		RoundWith(0, new Vector3(0, 0, 6));
 		Assert.True(Host.StepUntil(() => Station.life < 40, 120));
 		Assert.Equal(20, Station.life);
 		Assert.Equal(0.5f, Find("HealthBar").GetComponent<UISlider>().value);

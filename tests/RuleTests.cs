@@ -8,10 +8,7 @@ public class RuleTests : Play
 	[Fact]
 	public void ComboPaysOnlyForKillsLessThanASecondApart()
 	{
-		LoadGame();
-		GenerateEnemies.ins.allowedToGenerate = false;
-		var enemies = Enemies(Spawn(0, new Vector3(0, 0, 25)));
-		Host.Step(2);
+		var enemies = Enemies(RoundWith(0, new Vector3(0, 0, 25)));
 		enemies[0].life = 0;
 		Host.Step();
 		Seconds(1.1f);
@@ -109,11 +106,8 @@ public class RuleTests : Play
 	[Fact]
 	public void AShotThatWouldEmptyTheBarIsRefusedWithOneAlert()
 	{
-		LoadGame(helpSeen: false);
-		GenerateEnemies.ins.allowedToGenerate = false;
+		var row = RoundWith(0, new Vector3(0, 0, 20), helpSeen: false);
 		ControlShoot.ins.chargeRate = 0;
-		var row = Spawn(0, new Vector3(0, 0, 20));
-		Host.Step(2);
 		Charge = 0.1f;
 		Tap(Enemies(row)[1]);
 		Assert.Empty(Host.All<FunctionsOfProjectile>());
@@ -150,10 +144,7 @@ public class RuleTests : Play
 	[Fact]
 	public void ExplosionPushFallsWithDistanceAndZeroPowerPushesNothing()
 	{
-		LoadGame();
-		GenerateEnemies.ins.allowedToGenerate = false;
-		var enemies = Enemies(Spawn(0, new Vector3(0, 0, 20)));
-		Host.Step(2);
+		var enemies = Enemies(RoundWith(0, new Vector3(0, 0, 20)));
 		var at = enemies[1].transform.position + Vector3.up;
 		Object.Instantiate(enemies[1].explosion, at, Quaternion.identity);
 		Host.Step();
@@ -176,9 +167,7 @@ public class RuleTests : Play
 	[Fact]
 	public void PlasmaPowerupsRefillTheBarAndChangeTheShot()
 	{
-		LoadGame();
-		GenerateEnemies.ins.allowedToGenerate = false;
-		var row = Spawn(0, new Vector3(0, 0, 20));
+		var row = RoundWith(0, new Vector3(0, 0, 20));
 		Charge = 0.5f;
 		Press(Pickup("plasma_fast"));
 		Host.Step();
@@ -205,10 +194,7 @@ public class RuleTests : Play
 	[Fact]
 	public void FreezeShieldPushAndObliteratorActOnTheEnemies()
 	{
-		LoadGame();
-		GenerateEnemies.ins.allowedToGenerate = false;
-		var row = Spawn(0, new Vector3(0, 0, 20));
-		Host.Step(2);
+		var row = RoundWith(0, new Vector3(0, 0, 20));
 		var detached = Enemies(row)[0];
 		detached.DetachFromGroup("collision");
 		Press(Pickup("freeze"));
