@@ -248,7 +248,7 @@ namespace UnityEngine
 		{
 			for (var t = from.GetType(); t != typeof(Object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && !f.FieldType.IsInterface && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && !f.FieldType.IsInterface && !typeof(Delegate).IsAssignableFrom(f.FieldType))
 						f.SetValue(to, Map(f.GetValue(from), map));
 		}
 
