@@ -13,7 +13,6 @@ public class UILabel : MonoBehaviour
 
 public class UITexture : MonoBehaviour
 {
-	public Texture mainTexture;
 }
 
 public class UISlider : MonoBehaviour

@@ -154,7 +154,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public bool isPlaying;
 		public void Play() => isPlaying = true;
 	}

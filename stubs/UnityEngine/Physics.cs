@@ -46,8 +46,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
 		public Transform transform => collider is null ? null : collider.transform;
 	}
 
@@ -70,7 +68,7 @@ namespace UnityEngine
 				float b = Vector3.Dot(oc, ray.direction), cc = Vector3.Dot(oc, oc) - c.radius * c.radius, disc = b * b - cc;
 				if (disc < 0) continue;
 				float t = cc <= 0 ? 0 : -b - (float)Math.Sqrt(disc);
-				if (t >= 0 && t <= maxDistance) hits.Add(new RaycastHit { collider = c, distance = t, point = ray.origin + ray.direction * t });
+				if (t >= 0 && t <= maxDistance) hits.Add(new RaycastHit { collider = c });
 			}
 			return hits.ToArray();
 		}

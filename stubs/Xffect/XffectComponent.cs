@@ -6,12 +6,7 @@ namespace Xft
 	public class XffectComponent : MonoBehaviour
 	{
 		public Vector2 scale;
-		public string scaleTarget;
 
-		public void SetScale(Vector2 scale, string eflName)
-		{
-			this.scale = scale;
-			scaleTarget = eflName;
-		}
+		public void SetScale(Vector2 scale, string eflName) => this.scale = scale;
 	}
 }
