@@ -97,10 +97,9 @@ namespace UnityEngine
 		/// SetActive(true).</summary>
 		internal static void WakePending()
 		{
-			foreach (var g in Live().Where(g => g.pending).ToList())
-			{
+			// Activating a parent wakes its children, so each object's pending flag is read as the loop reaches it.
+			foreach (var g in Live())
 				if (g.pending && g.activeInHierarchy && (g.transform.p is null || g.transform.p.gameObject.awake)) Activate(g, true);
-			}
 			foreach (var g in objects) g.pending = false;
 		}
 
