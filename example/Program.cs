@@ -1,5 +1,6 @@
 // The start: loads the main menu, clicks Play and plays a round as a user would, printing what a
-// player sees as it changes, then leaves the game-over window for the main menu.
+// player sees as it changes. After three minutes the player stops defending; the station falls,
+// and the player leaves the game-over window for the main menu.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,6 +9,8 @@ using UnityEngine;
 public static class Program
 {
 	const int MaxFrames = 60 * 600;
+	/// <summary>After three minutes the player stops shooting, so the station falls.</summary>
+	const int DefendFrames = 60 * 180;
 	static readonly Dictionary<string, string> shown = new Dictionary<string, string>();
 
 	public static void Main()
@@ -43,6 +46,7 @@ public static class Program
 				Console.WriteLine("Game over window: back to the main menu");
 				Click("ButtonMainMenu");
 			}
+			else if (frame >= DefendFrames) { }
 			else if (UsePowerup()) { }
 			else if (frame - lastTap >= 60 && TapNearestEnemy())
 				lastTap = frame;

@@ -25,6 +25,7 @@ public class ControlKeys : MonoBehaviour
                 int localScore = ControlLevel.ins.score;
                 if (localScore > localHighScore)
                     PlayerPrefs.SetInt("highScore", localScore);
+                NotificationCenter.DefaultCenter().PostNotification(this, "Resume");
                 NotificationCenter.DefaultCenter().PostNotification(this, "StartFadeOut", "main_menu");
             }
         }

@@ -51,6 +51,7 @@ public class ControlPurchase : MonoBehaviour, IStoreListener {
 	public virtual void OnPurchaseFailed (Product i, PurchaseFailureReason p)
 	{
 		NotificationCenter.DefaultCenter().PostNotification(this, "SendAlert", "Upgrade failed...");
+		Time.timeScale = 1;
 		NotificationCenter.DefaultCenter().PostNotification(this, "StartFadeOut", "main_menu");
 		Debug.Log ("purchase error: " + p);
 	}

@@ -98,9 +98,8 @@ public class FunctionsOfEnemy : MonoBehaviour
 	
 	public virtual void DetachFromGroup( string reason){
 		if (!isDetached) {
-			// The enemy moves out of its formation but stays a direct child of the group, so the
-			// group is not destroyed while detached enemies remain.
-			transform.parent=parentGroup;
+			// The enemy leaves its formation for the EnemyHolder, so it outlives its group.
+			transform.parent=enemyHolder;
 			isDetached=true;		
 			
 			// This is the displacement per recorded move, not per second. From (0,0,10) to

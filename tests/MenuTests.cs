@@ -71,8 +71,7 @@ public class MenuTests : Play
 	public void FullVersionFailsUnpaidAndUpgradesOnlyWhenPaid()
 	{
 		LoadGame();
-		Post("EndGame");
-		Host.Step();
+		Click("ButtonPause");
 		Click("ButtonFullVersion");
 		Assert.Equal("Upgrade failed...", Label("AlertText"));
 		Seconds(0.6f);
@@ -160,6 +159,7 @@ public class MenuTests : Play
 		LoadGame();
 		Host.QuitRequested = false;
 		ControlLevel.ins.score = 70;
+		Click("ButtonPause");
 		Host.KeyUp(KeyCode.Escape);
 		Host.Step();
 		Assert.Equal(70, PlayerPrefs.GetInt("highScore"));

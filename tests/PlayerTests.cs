@@ -113,11 +113,12 @@ public class PlayerTests : Play
 		var ring = Spawn(1, new Vector3(0, 20, 0));
 		Press(Pickup("lightning"));
 		Host.Step();
-		Tap(Enemies(ring)[0]);
+		var chained = Enemies(ring);
+		Tap(chained[0]);
 		Assert.Equal(0, ControlPowerups.ins.isLightningActive);
-		Assert.All(Enemies(ring), e => Assert.True(e.connectedLightning));
+		Assert.All(chained, e => Assert.True(e.connectedLightning));
 		Seconds(0.5f);
-		Assert.Empty(Enemies(ring));
+		Assert.All(chained, e => Assert.False(e));
 		Assert.Equal("80", Label("ScoreText"));
 	}
 
@@ -126,18 +127,19 @@ public class PlayerTests : Play
 	{
 		var row = RoundWith(0, new Vector3(0, 0, 20));
 		Host.Step();
-		var enemy = Enemies(row)[0];
+		var enemies = Enemies(row);
+		var enemy = enemies[0];
 		enemy.DetachFromGroup("collision");
 		Assert.True(enemy.isDetached);
-		Assert.Same(row, enemy.transform.parent);
+		Assert.Same(Find("EnemyHolder").transform, enemy.transform.parent);
 		Assert.Equal(enemy.detachVelocity * 100, enemy.GetComponent<Rigidbody>().velocity);
 		Assert.InRange(enemy.startHomingTime, Time.time + 1, Time.time + 2.5f);
 
 		var far = Spawn(2, new Vector3(0, 0, -30));
 		Host.Step(2);
 		Post("ConfuseEnemy");
-		Assert.All(Enemies(row), e => Assert.True(e.isDetached));
-		var middle = Enemies(row)[1];
+		Assert.All(enemies, e => Assert.True(e.isDetached));
+		var middle = enemies[1];
 		Assert.Equal(middle.transform.position.normalized * 1.2f, middle.GetComponent<Rigidbody>().velocity);
 		Assert.All(Enemies(far), e => Assert.False(e.isDetached));
 
@@ -145,6 +147,13 @@ public class PlayerTests : Play
 		Host.Step();
 		Assert.False(middle);
 		Assert.Equal(0, ControlLevel.ins.score);
+
+		var passing = RoundWith(0, new Vector3(0, 0, 12));
+		var side = Enemies(passing)[0];
+		Assert.True(Host.StepUntil(() => !passing, 600));
+		Assert.True(side);
+		Seconds(6);
+		Assert.True(Vector3.Dot(side.GetComponent<Rigidbody>().velocity, side.transform.position) < 0);
 	}
 
 	[Fact]

@@ -173,6 +173,8 @@ public class RoundTests : Play
 		var near = Spawn(0, new Vector3(0, 0, 20));
 		var behind = Spawn(2, new Vector3(0, 0, -40));
 		Host.Step(2);
+		var nearEnemy = Enemies(near)[0];
+		var behindEnemies = Enemies(behind);
 		ControlLevel.ins.score = 50;
 		Post("ShowAdWindow");
 		Click("ButtonDontShowAd");
@@ -185,8 +187,8 @@ public class RoundTests : Play
 		Assert.Null(Find("SlotHolder"));
 		Assert.Null(Find("ButtonPause"));
 		Assert.False(GenerateEnemies.ins.allowedToGenerate);
-		Assert.Empty(Enemies(behind));
-		Enemies(near)[0].life = 0;
+		Assert.All(behindEnemies, e => Assert.False(e));
+		nearEnemy.life = 0;
 		Host.Step();
 		Assert.Equal(50, ControlLevel.ins.score);
 	}

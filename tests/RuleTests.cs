@@ -167,7 +167,7 @@ public class RuleTests : Play
 	[Fact]
 	public void PlasmaPowerupsRefillTheBarAndChangeTheShot()
 	{
-		var row = RoundWith(0, new Vector3(0, 0, 20));
+		var enemies = Enemies(RoundWith(0, new Vector3(0, 0, 20)));
 		Charge = 0.5f;
 		Press(Pickup("plasma_fast"));
 		Host.Step();
@@ -175,7 +175,7 @@ public class RuleTests : Play
 		Assert.True(Find("ChargeBar").GetComponent<Animation>().isPlaying);
 		FunctionsOfProjectile Shot()
 		{
-			Tap(Enemies(row)[1]);
+			Tap(enemies.First(e => e));
 			return Host.All<FunctionsOfProjectile>().Last();
 		}
 		Assert.Equal(120, Shot().GetComponent<Rigidbody>().velocity.magnitude, 1);
