@@ -91,12 +91,14 @@ public static class Scenes
 		Add<ButtonHelp>("ButtonHelp", ui);
 		Add<ButtonLoginGPGS>("ButtonLoginGPGS", ui);
 		Add<ButtonQuit>("ButtonQuit", ui).gameObject.AddComponent<ActivateGUIButton>();
+		Add<LoaderRotate>("Loader", ui);
 		var popups = Add<ControlGUIPopups>("Popups", ui);
-		foreach (var name in new[] { "PopupOptions", "PopupCredits" })
+		var challenges = Window("WindowChallenges", popups.gameObject, typeof(ButtonAcceptChallenge));
+		challenges.AddComponent<WindowChallenges>();
+		foreach (var popup in new[] { Window("PopupOptions", popups.gameObject), Window("PopupCredits", popups.gameObject), challenges })
 		{
-			var popup = Window(name, popups.gameObject);
 			popups.itemsPool.Add(popup.transform);
-			Add<ActionShowHide>("Button" + name, ui).itemToToggle = popup.transform;
+			Add<ActionShowHide>("Button" + popup.name, ui).itemToToggle = popup.transform;
 		}
 		Add<ActionShowHide>("ButtonCloseAll", ui);
 	}
@@ -268,6 +270,12 @@ public static class Scenes
 		shoot.chargeBar = chargeBar.transform;
 		Add<UISlider>("HealthBar", ui).gameObject.AddComponent<ActionHealthBar>().functionsOfStation = functionsOfStation;
 		gui.buttonPause = Sphere(Add<ButtonPause>("ButtonPause", ui).gameObject, 0.1f);
+		var pausePlace = gui.buttonPause.AddComponent<PositionGUI>();
+		pausePlace.guiCamera = Add<Camera>("GUI Camera", ui);
+		pausePlace.posX = positionX.right;
+		pausePlace.posY = positionY.top;
+		pausePlace.offsetX = -1;
+		pausePlace.offsetY = 1;
 		gui.slotHolder = Make("SlotHolder", ui);
 		gui.slotPrefab = Prefab("Slot").transform;
 		Make("PowerupButtons", ui);

@@ -61,10 +61,12 @@ public class MenuTests : Play
 		Seconds(1.05f);
 		Assert.False(fadeIn.isFading);
 
-		var level = ControlLevel.ins;
-		new GameObject("Challenge").AddComponent<ButtonAcceptChallenge>().SendMessage("OnClick");
+		Load("main_menu");
+		Host.Step();
+		Click("ButtonWindowChallenges");
+		Click("ButtonAcceptChallenge");
 		Seconds(0.6f);
-		Assert.NotSame(level, ControlLevel.ins);
+		Assert.Equal("game_scene", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -190,26 +190,24 @@ public class PlayerTests : Play
 	[Fact]
 	public void GuiHelpersPlaceScaleSpinPushAndSwapTheStationMesh()
 	{
-		LoadGame();
-		var gui = new GameObject("Gui");
-		var position = gui.AddComponent<PositionGUI>();
-		position.guiCamera = Camera.main;
-		position.posX = positionX.right;
-		position.offsetX = 1;
-		position.offsetY = 2;
-		gui.AddComponent<LoaderRotate>();
-		gui.AddComponent<WindowChallenges>();
-		var button = gui.AddComponent<ActivateGUIButton>();
+		Load("main_menu");
+		var loader = Find("Loader").transform;
+		var turned = loader.rotation;
 		Host.Step(60);
-		var camera = Camera.main.transform.position;
-		Assert.Equal(new Vector3(camera.x + 1, camera.y - 2, 30), gui.transform.position);
-		Assert.Equal(90, Quaternion.Angle(gui.transform.rotation, Quaternion.identity), 1);
+		Assert.Equal(90, Quaternion.Angle(loader.rotation, turned), 1);
+		Click("ButtonWindowChallenges");
+		Assert.False(Logged("repos grid"));
+		Host.Step();
 		Assert.True(Logged("repos grid"));
+		var button = Find("ButtonQuit").GetComponent<ActivateGUIButton>();
 		button.Activate();
-		Assert.Equal(new Vector3(1.2f, 1.2f, 1), gui.transform.localScale);
+		Assert.Equal(new Vector3(1.2f, 1.2f, 1), button.transform.localScale);
 		button.Deactivate();
-		Assert.Equal(Vector3.one, gui.transform.localScale);
+		Assert.Equal(Vector3.one, button.transform.localScale);
 
+		LoadGame();
+		var camera = Find("GUI Camera").transform.position;
+		Assert.Equal(new Vector3(camera.x - 1, camera.y - 1, 30), Find("ButtonPause").transform.position);
 		var mesh = Station.GetComponent<MeshFilter>().mesh;
 		Click("ButtonPause");
 		Assert.Same(Station.meshUpgraded, Station.GetComponent<MeshFilter>().mesh);

@@ -81,11 +81,9 @@ namespace UnityEngine
 		public void SendMessage(string methodName) => World.Send(this, methodName, null, false);
 		public void SendMessage(string methodName, object value) => World.Send(this, methodName, value, true);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) => World.Send(this, methodName, value, true);
-		public void SendMessage(string methodName, SendMessageOptions options) => World.Send(this, methodName, null, false);
 		public void BroadcastMessage(string methodName) => World.Broadcast(this, methodName, null, false);
 		public void BroadcastMessage(string methodName, object value) => World.Broadcast(this, methodName, value, true);
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) => World.Broadcast(this, methodName, value, true);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => World.Broadcast(this, methodName, null, false);
 
 		/// <summary>Live, active scene objects only.</summary>
 		public static GameObject Find(string name) => World.Live().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
@@ -96,20 +94,17 @@ namespace UnityEngine
 		internal GameObject go;
 		public GameObject gameObject => go;
 		public Transform transform => go.transform;
-		public string tag { get => go.tag; set => go.tag = value; }
 		public override string name { get => go.name; set => go.name = value; }
 		internal override bool Dead => destroyed || go.destroyed;
 
 		public Component GetComponent(Type type) => go.GetComponent(type);
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(string type) => go.GetComponent(type);
 		public void SendMessage(string methodName) => go.SendMessage(methodName);
 		public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
 		public void BroadcastMessage(string methodName) => go.BroadcastMessage(methodName);
 		public void BroadcastMessage(string methodName, object value) => go.BroadcastMessage(methodName, value);
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) => go.BroadcastMessage(methodName, value, options);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => go.BroadcastMessage(methodName, options);
 	}
 
 	public class Behaviour : Component
