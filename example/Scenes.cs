@@ -272,6 +272,7 @@ public static class Scenes
 		gui.buttonPause = Sphere(Add<ButtonPause>("ButtonPause", ui).gameObject, 0.1f);
 		var pausePlace = gui.buttonPause.AddComponent<PositionGUI>();
 		pausePlace.guiCamera = Add<Camera>("GUI Camera", ui);
+		pausePlace.guiCamera.orthographic = true;
 		pausePlace.posX = positionX.right;
 		pausePlace.posY = positionY.top;
 		pausePlace.offsetX = -1;

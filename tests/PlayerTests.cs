@@ -206,8 +206,9 @@ public class PlayerTests : Play
 		Assert.Equal(Vector3.one, button.transform.localScale);
 
 		LoadGame();
-		var camera = Find("GUI Camera").transform.position;
-		Assert.Equal(new Vector3(camera.x - 1, camera.y - 1, 30), Find("ButtonPause").transform.position);
+		var camera = Find("GUI Camera").GetComponent<Camera>();
+		var corner = camera.transform.position + new Vector3(camera.orthographicSize * Screen.width / Screen.height, camera.orthographicSize, 0);
+		Assert.Equal(new Vector3(corner.x - 1, corner.y - 1, 30), Find("ButtonPause").transform.position);
 		var mesh = Station.GetComponent<MeshFilter>().mesh;
 		Click("ButtonPause");
 		Assert.Same(Station.meshUpgraded, Station.GetComponent<MeshFilter>().mesh);

@@ -86,10 +86,13 @@ namespace UnityEngine
 		public static Vector3 mousePosition => touches.Length > 0 ? (Vector3)touches[0].position : lastPosition;
 	}
 
-	/// <summary>A perspective camera over Screen.width x Screen.height; its projections invert each other.</summary>
+	/// <summary>A perspective camera over Screen.width x Screen.height; its projections invert each other.
+	/// When orthographic, ScreenToWorldPoint maps the screen onto a view rectangle orthographicSize high each way.</summary>
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60;
+		public bool orthographic;
+		public float orthographicSize = 5;
 
 		public static Camera main => World.Live().Where(g => g.tag == "MainCamera" && g.activeInHierarchy)
 			.Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled);
@@ -106,7 +109,8 @@ namespace UnityEngine
 		Vector3 Direction(Vector3 screen) => new Vector3((screen.x * 2 / Screen.width - 1) * Tan * Aspect, (screen.y * 2 / Screen.height - 1) * Tan, 1);
 
 		public Ray ScreenPointToRay(Vector3 position) => new Ray(transform.position, transform.rotation * Direction(position));
-		public Vector3 ScreenToWorldPoint(Vector3 position) => transform.position + transform.rotation * (Direction(position) * position.z);
+		public Vector3 ScreenToWorldPoint(Vector3 position) => transform.position + transform.rotation * (!orthographic ? Direction(position) * position.z
+			: new Vector3((position.x * 2 / Screen.width - 1) * orthographicSize * Aspect, (position.y * 2 / Screen.height - 1) * orthographicSize, position.z));
 	}
 
 	public class Texture : Object { }
