@@ -106,11 +106,11 @@ namespace UnityEngine
 			return new Vector3((l.x / (l.z * Tan * Aspect) + 1) * Screen.width / 2, (l.y / (l.z * Tan) + 1) * Screen.height / 2, l.z);
 		}
 
-		Vector3 Direction(Vector3 screen) => new Vector3((screen.x * 2 / Screen.width - 1) * Tan * Aspect, (screen.y * 2 / Screen.height - 1) * Tan, 1);
+		/// <summary>A screen point on the view rectangle half high at the given depth, in the camera's own axes.</summary>
+		Vector3 View(Vector3 screen, float half, float depth) => new Vector3((screen.x * 2 / Screen.width - 1) * half * Aspect, (screen.y * 2 / Screen.height - 1) * half, depth);
 
-		public Ray ScreenPointToRay(Vector3 position) => new Ray(transform.position, transform.rotation * Direction(position));
-		public Vector3 ScreenToWorldPoint(Vector3 position) => transform.position + transform.rotation * (!orthographic ? Direction(position) * position.z
-			: new Vector3((position.x * 2 / Screen.width - 1) * orthographicSize * Aspect, (position.y * 2 / Screen.height - 1) * orthographicSize, position.z));
+		public Ray ScreenPointToRay(Vector3 position) => new Ray(transform.position, transform.rotation * View(position, Tan, 1));
+		public Vector3 ScreenToWorldPoint(Vector3 position) => transform.position + transform.rotation * View(position, orthographic ? orthographicSize : Tan * position.z, position.z);
 	}
 
 	public class Texture : Object { }
