@@ -38,14 +38,16 @@ public class ActionMoverOscillate : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sets isMoving to true after 15 seconds, whatever it was before the freeze.
+	/// Stops the sway for 15 seconds; a sway that had not started yet still waits for StartMovement.
 	/// </summary>
 	public virtual IEnumerator  Freeze ()
 	{
+		bool wasMoving = isMoving;
 		isMoving = false;
 
 		yield return new WaitForSeconds (15);
 		
-		isMoving = true;
+		if (wasMoving)
+			isMoving = true;
 	}
 }

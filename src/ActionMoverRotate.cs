@@ -34,10 +34,12 @@ public class ActionMoverRotate : MonoBehaviour
 
 	public virtual IEnumerator  Freeze ()
 	{
+		bool wasMoving = isMoving;
 		isMoving = false;
 
 		yield return new WaitForSeconds (15);
 		
-		isMoving = true;
+		if (wasMoving)
+			isMoving = true;
 	}
 }

@@ -20,7 +20,7 @@ public class ControlKeys : MonoBehaviour
                 Application.Quit();
             else
             { // Se está no jogo em si, volta para o menu principal.
-                // Saves only the high score here, not the kill count that SaveScore also stores.
+                PlayerPrefs.SetInt("killed", ControlLevel.ins.killed);
                 int localHighScore = PlayerPrefs.GetInt("highScore");
                 int localScore = ControlLevel.ins.score;
                 if (localScore > localHighScore)

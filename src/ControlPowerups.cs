@@ -25,6 +25,8 @@ public class ControlPowerups : MonoBehaviour {
 	public Transform laserGlowEffect;
 	public Transform lightningGlowEffect;
 	public Transform lightningGlow;
+	public Transform laserGlow;
+	public Transform shield;
 
 	public Vector3 centerPos;
 
@@ -74,16 +76,15 @@ public class ControlPowerups : MonoBehaviour {
 
 		case "button_powerup_shield(Clone)":
 			NotificationCenter.DefaultCenter ().PostNotification (this, "SendAlert", Localization.Get ("al_label_powerup_shield"));
-			Transform shieldEffect = null;
 			if (isShieldActive == 0)
-				shieldEffect = Instantiate (this.shieldEffect, centerPos, Quaternion.identity);
+				shield = Instantiate (shieldEffect, centerPos, Quaternion.identity);
 			isShieldActive++;
 			MasterAudio.PlaySoundAndForget ("shield");
 			yield return new WaitForSeconds (duration);
 			if (isShieldActive > 0)
 				isShieldActive--;
-			if (isShieldActive == 0 && shieldEffect)
-				Destroy (shieldEffect.gameObject);
+			if (isShieldActive == 0 && shield)
+				Destroy (shield.gameObject);
 			break;
 
 		case "button_powerup_push(Clone)":
@@ -96,17 +97,16 @@ public class ControlPowerups : MonoBehaviour {
 
 		case "button_powerup_laser(Clone)":
 			NotificationCenter.DefaultCenter ().PostNotification (this, "SendAlert", Localization.Get ("al_label_powerup_laser"));
-			Transform laserEffect = null;
 			if (isLaserActive == 0) {
-				laserEffect = Instantiate (laserGlowEffect, ControlShoot.ins.turretMain.position, Quaternion.identity);
-				laserEffect.parent = ControlShoot.ins.turretMain;
+				laserGlow = Instantiate (laserGlowEffect, ControlShoot.ins.turretMain.position, Quaternion.identity);
+				laserGlow.parent = ControlShoot.ins.turretMain;
 			}
 			isLaserActive++;
 			MasterAudio.PlaySoundAndForget ("laser");
 			yield return new WaitForSeconds (duration);
 			isLaserActive--;
-			if (laserEffect)
-				Destroy (laserEffect.gameObject);
+			if (isLaserActive == 0 && laserGlow)
+				Destroy (laserGlow.gameObject);
 			break;
 
 		case "button_powerup_lightning(Clone)":

@@ -77,6 +77,7 @@ public partial class ControlShoot : MonoBehaviour
 		if (touch.phase == TouchPhase.Began && !ControlGUI.ins.isButtonHit)
 		{
 			touchStartPos = Input.mousePosition;
+			hit = default(RaycastHit);
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit[] array = null;
 			array = Physics.RaycastAll(ray, 100f);

@@ -4,7 +4,9 @@ using UnityEngine;
 public class GameManager : MonoBehaviour
 {
 	public virtual void  Awake (){
-			if (FindObjectOfType(typeof(GameManager))) {
+			if (FindObjectsOfType(typeof(GameManager)).Length > 1) {
+				Destroy(gameObject);
+				return;
 			}
 			// This object is kept alive across scene loads.
 			DontDestroyOnLoad(this);

@@ -94,6 +94,13 @@ public class PlayerTests : Play
 		Seconds(7);
 		Assert.Equal(40, Station.life);
 		Assert.Empty(Host.All<ButtonPowerup>());
+
+		// A second shield while the first holds: the shield goes when both have run out.
+		Press(Pickup("shield"));
+		Seconds(4);
+		Press(Pickup("shield"));
+		Seconds(9);
+		Assert.Null(Find("shield(Clone)"));
 	}
 
 	[Fact]

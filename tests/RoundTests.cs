@@ -81,6 +81,17 @@ public class RoundTests : Play
 		Host.Step(2);
 		Assert.False(sway);
 		Assert.Empty(Enemies(cruiser));
+
+		// A synced cruiser still waiting for its turn stays still through a freeze.
+		var pair = Spawn(2, new Vector3(20, 0, 0));
+		var late = Object.Instantiate(pair.Find("Cruiser"));
+		late.parent = pair;
+		late.localPosition = new Vector3(0, 0, -10);
+		Host.Step(2);
+		Post("Freeze");
+		Seconds(15.1f);
+		Assert.True(pair.Find("Cruiser").GetComponent<ActionMoverOscillate>().isMoving);
+		Assert.False(late.GetComponent<ActionMoverOscillate>().isMoving);
 	}
 
 	[Fact]
@@ -108,6 +119,19 @@ public class RoundTests : Play
 		Host.Step(10);
 		Assert.False(shot);
 		Assert.Equal(0, ControlLevel.ins.killedWithoutMiss);
+
+		// A held touch fires nothing, and a later tap beside the enemies does not fire at it.
+		var point = Camera.main.WorldToScreenPoint(Host.All<FunctionsOfEnemy>()[0].transform.position);
+		Host.Touch(TouchPhase.Began, point);
+		for (int i = 0; i < 16; i++)
+		{
+			Host.Step();
+			Host.Touch(TouchPhase.Stationary, point);
+		}
+		Host.Touch(TouchPhase.Ended, point);
+		Host.Step();
+		Tap(Station);
+		Assert.Empty(Host.All<FunctionsOfProjectile>());
 	}
 
 	[Fact]

@@ -28,7 +28,7 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => World.Clone(original, position, rotation);
 		public static void Destroy(Object obj) { if (obj) World.pendingDestroy.Add(obj); }
 		public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).transform.root.gameObject.keep = true;
-		public static Object FindObjectOfType(Type type) => World.Live().SelectMany(g => g.components).FirstOrDefault(c => type.IsInstanceOfType(c));
+		public static Object[] FindObjectsOfType(Type type) => World.Live().SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c)).ToArray();
 	}
 
 	public sealed class GameObject : Object
