@@ -11,7 +11,7 @@ public class ActionEnemyMarker : MonoBehaviour
 	/// </summary>
 	public virtual void Awake ()
 	{
-		var _enemy = (Transform)Instantiate (enemyPrefab, transform.position, transform.rotation);
+		var _enemy = Instantiate (enemyPrefab, transform.position, transform.rotation);
 		// Uses the marker's parent, so the enemy joins the same group the marker sat in.
 		_enemy.parent = transform.parent;
 

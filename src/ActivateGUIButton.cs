@@ -16,7 +16,7 @@ public class ActivateGUIButton : MonoBehaviour
 		// Grows x and y by 20%. Deactivate resets to unit scale instead of dividing back.
 		transform.localScale = new Vector3 (transform.localScale.x * 1.2f, transform.localScale.y * 1.2f, transform.localScale.z);
 		// Plays a sound only when an AudioSource is attached.
-		if ((bool)GetComponent (typeof(AudioSource)))
+		if (GetComponent (typeof(AudioSource)))
 			((AudioSource)GetComponent (typeof(AudioSource))).Play ();
 	}
 

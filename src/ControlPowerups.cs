@@ -89,7 +89,7 @@ public class ControlPowerups : MonoBehaviour {
 
 		case "button_powerup_push(Clone)":
 			NotificationCenter.DefaultCenter ().PostNotification (this, "SendAlert", Localization.Get ("al_label_powerup_push"));
-			Transform pushEffect = Instantiate (this.pushEffect, centerPos, Quaternion.identity);
+			Instantiate (pushEffect, centerPos, Quaternion.identity);
 			MasterAudio.PlaySoundAndForget ("push");
 			yield return new WaitForSeconds (0.5f);
 			NotificationCenter.DefaultCenter ().PostNotification (this, "ConfuseEnemy");

@@ -79,15 +79,14 @@ public partial class ControlShoot : MonoBehaviour
 			touchStartPos = Input.mousePosition;
 			hit = default(RaycastHit);
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-			RaycastHit[] array = null;
-			array = Physics.RaycastAll(ray, 100f);
+			RaycastHit[] array = Physics.RaycastAll(ray, 100f);
 			if (array.Length > 0)
 			{
 				// Keeps the enemy whose screen position lies nearest the touch, so overlapping
 				// colliders resolve to the one the player aimed at.
 				for (int i = 0; i < array.Length; i++)
 				{
-					if ((bool)(UnityEngine.Object)hit.transform)
+					if (hit.transform)
 					{
 						if (array[i].transform.gameObject.tag == "enemy" && (Camera.main.WorldToScreenPoint(array[i].transform.position) - (Vector3)touch.position).magnitude < (Camera.main.WorldToScreenPoint(hit.transform.position) - (Vector3)touch.position).magnitude)
 						{
@@ -105,7 +104,7 @@ public partial class ControlShoot : MonoBehaviour
 				StartCoroutine(ListenForReleaseTap(touchCount));
 			}
 		}
-		if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && !ControlGUI.ins.isButtonHit && isListeningForReleaseTap && (bool)(UnityEngine.Object)hit.transform && !ControlLevel.ins.isGameOver)
+		if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && !ControlGUI.ins.isButtonHit && isListeningForReleaseTap && hit.transform && !ControlLevel.ins.isGameOver)
 		{
 			// A release counts as a tap only if the finger moved less than twice
 			// Settings.ins.point; larger moves are treated as drags and fire nothing.
@@ -138,25 +137,25 @@ public partial class ControlShoot : MonoBehaviour
 		FunctionsOfEnemy functionsOfEnemy = (FunctionsOfEnemy)hit.transform.GetComponent(typeof(FunctionsOfEnemy));
 		// Lightning takes priority over laser and plasma, and an enemy already linked by lightning
 		// falls through to the other shot types.
-		if (ControlPowerups.ins.isLightningActive != 0 && !((FunctionsOfEnemy)functionsOfEnemy.GetComponent(typeof(FunctionsOfEnemy))).connectedLightning)
+		if (ControlPowerups.ins.isLightningActive != 0 && !functionsOfEnemy.connectedLightning)
 		{
 			StartCoroutine(functionsOfEnemy.LightningHit(turretMain));
 			ControlPowerups.ins.isLightningActive--;
 			if (ControlPowerups.ins.isLightningActive == 0)
 			{
-				UnityEngine.Object.Destroy(ControlPowerups.ins.lightningGlow.gameObject);
+				Destroy(ControlPowerups.ins.lightningGlow.gameObject);
 			}
 			MasterAudio.PlaySoundAndForget("lightningShot", 1f);
 		}
 		else if (ControlPowerups.ins.isLaserActive != 0)
 		{
 			// One laser per enemy; a tap on an enemy that already has one does nothing.
-			if (!((UnityEngine.Object)functionsOfEnemy.connectedLaser))
+			if (!functionsOfEnemy.connectedLaser)
 			{
-				Transform obj = (Transform)UnityEngine.Object.Instantiate(laserShot);
+				Transform obj = Instantiate(laserShot);
 				((FunctionsOfLaser)obj.GetComponent(typeof(FunctionsOfLaser))).source = turretMain;
 				((FunctionsOfLaser)obj.GetComponent(typeof(FunctionsOfLaser))).target = hit.transform;
-				((FunctionsOfEnemy)hit.transform.GetComponent(typeof(FunctionsOfEnemy))).LaserHit(obj);
+				functionsOfEnemy.LaserHit(obj);
 				MasterAudio.PlaySoundAndForget("laserShot", 1f);
 			}
 		}
@@ -198,7 +197,7 @@ public partial class ControlShoot : MonoBehaviour
 	/// </summary>
 	public virtual void GenerateShot(Vector3 position)
 	{
-		Transform shot = (Transform)UnityEngine.Object.Instantiate(plasmaShot, position, Quaternion.identity);
+		Transform shot = Instantiate(plasmaShot, position, Quaternion.identity);
 		float damage = plasmaShotDamage;
 		float speed = plasmaShotSpeed;
 		float mass = plasmaShotMass;

@@ -55,9 +55,9 @@ public class ControlWave : MonoBehaviour
 			NotificationCenter.DefaultCenter().PostNotification(this, "SendAlert", endWaveTexts[UnityEngine.Random.Range(0, endWaveTexts.length)]);
 		}
 		GameObject shield = GameObject.Find("shield(Clone)");
-		if ((bool)(UnityEngine.Object)shield)
+		if (shield)
 		{
-			UnityEngine.Object.Destroy(shield);
+			Destroy(shield);
 		}
 		// A shield never carries over into the next wave.
 		ControlPowerups.ins.isShieldActive = 0;
@@ -72,9 +72,9 @@ public class ControlWave : MonoBehaviour
 		}
 		// Growth is linear, not compound: with a start of 20 and a rate of 0.1, wave index 3 gives
 		// 20 + 20*3*0.1 = 26.
-		totalHazardToGenerate = startTotalHazardToGenerate + startTotalHazardToGenerate * UnityBuiltins.parseFloat(waveIndex) * totalHazardToGenerateGrowthRate;
-		maxHazardOnStage = startMaxHazardOnStage + startMaxHazardOnStage * UnityBuiltins.parseFloat(waveIndex) * maxHazardOnStageGrowthRate;
-		maxGroupHazard = startMaxGroupHazard + startMaxGroupHazard * UnityBuiltins.parseFloat(waveIndex) * maxGroupHazardGrowthRate;
+		totalHazardToGenerate = startTotalHazardToGenerate + startTotalHazardToGenerate * waveIndex * totalHazardToGenerateGrowthRate;
+		maxHazardOnStage = startMaxHazardOnStage + startMaxHazardOnStage * waveIndex * maxHazardOnStageGrowthRate;
+		maxGroupHazard = startMaxGroupHazard + startMaxGroupHazard * waveIndex * maxGroupHazardGrowthRate;
 		// Runs after the three limits are set, since the refresh reads them.
 		GenerateEnemies.ins.RefreshEnemyGroupsToGenerate();
 	}

@@ -39,9 +39,8 @@ public class FadeInLevel : UnityEngine.MonoBehaviour
             UnityEngine.GUI.color = UnityEngine.Color.black;
             // Lerp clamps time to 0..1, so alpha falls from 1 to exactly 0 over one second; 0.25 s
             // gives 0.75.
-            float _A = UnityEngine.Mathf.Lerp(1.0f, 0.0f, (UnityEngine.Time.time - this.StartTime));
             UnityEngine.Color Black = UnityEngine.GUI.color;
-            Black.a = _A;
+            Black.a = UnityEngine.Mathf.Lerp(1.0f, 0.0f, (UnityEngine.Time.time - this.StartTime));
             UnityEngine.GUI.color = Black;
 
             UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height), theTexture);

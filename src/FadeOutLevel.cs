@@ -47,7 +47,7 @@ public class FadeOutLevel : MonoBehaviour
 			color.a = alpha;
 			GUI.color = color;
 			GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), theTexture);
-			if ((bool)(UnityEngine.Object)theLoading)
+			if (theLoading)
 			{
 				GUI.DrawTexture(new Rect(5f, Screen.height - 50, 128f, 32f), theLoading);
 			}

@@ -131,7 +131,7 @@ public class FunctionsOfEnemy : MonoBehaviour
 				// I decide this is the ultimate speed
 				Vector3 velo=(Vector3.zero-transform.position).normalized*detachVelocity.magnitude*100;
 				// do not go faster
-				velo=velo*((FunctionsOfEnemy)GetComponent(typeof(FunctionsOfEnemy))).speed/velo.magnitude;
+				velo=velo*speed/velo.magnitude;
 				
 				// smooth transition back to general movement
 				transform.rotation=Quaternion.Slerp(transform.rotation,Quaternion.LookRotation(Vector3.zero-transform.position),(Time.time-startHomingTime)/15);

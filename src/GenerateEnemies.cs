@@ -92,9 +92,7 @@ public class GenerateEnemies : MonoBehaviour
 					// Points on the 30-unit sphere are kept only if they lie within 35 of the
 					// camera and above y = -20. Any other point is redrawn.
 					if (Vector3.Distance (Camera.main.transform.position, position) < 35 && position.y > -20) {
-						Transform enemyDrawn;
-						enemyDrawn = DrawEnemy ();
-						var enemy = Instantiate (enemyDrawn);
+						var enemy = Instantiate (DrawEnemy ());
 						enemy.parent =	enemyHolder;
 						enemy.position = position;
 						hazardToGenerate -= CountHazardInGameObject (enemy);

@@ -1,6 +1,4 @@
-// Stand-in for UnityScript's runtime: the Array class and parseFloat that ControlWave calls.
-using System.Globalization;
-
+// Stand-in for UnityScript's runtime: the Array class that ControlWave calls.
 namespace UnityScript.Lang
 {
 	public class Array
@@ -10,9 +8,4 @@ namespace UnityScript.Lang
 		public int length => items.Length;
 		public object this[int index] => items[index];
 	}
-}
-
-public static class UnityBuiltins
-{
-	public static float parseFloat(object value) => System.Convert.ToSingle(value, CultureInfo.InvariantCulture);
 }
