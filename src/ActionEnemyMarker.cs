@@ -11,9 +11,9 @@ public class ActionEnemyMarker : MonoBehaviour
 	/// </summary>
 	public virtual void Awake ()
 	{
-		var _enemy = Instantiate (enemyPrefab, transform.position, transform.rotation);
+		var enemy = Instantiate (enemyPrefab, transform.position, transform.rotation);
 		// Uses the marker's parent, so the enemy joins the same group the marker sat in.
-		_enemy.parent = transform.parent;
+		enemy.parent = transform.parent;
 
 		Destroy (gameObject);
 	}

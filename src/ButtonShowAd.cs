@@ -10,13 +10,13 @@ public class ButtonShowAd : MonoBehaviour
 		// When no ad is ready, nothing happens and the game state is unchanged.
 		if (Advertisement.IsReady ()) {
 			ShowOptions options = new ShowOptions ();
-			options.resultCallback = AdCallbackhandler;
+			options.resultCallback = AdCallbackHandler;
 			// A null placement shows the default placement.
 			Advertisement.Show (null, options);
 		}
 	}
 
-	public virtual void AdCallbackhandler (ShowResult result)
+	public virtual void AdCallbackHandler (ShowResult result)
 	{
 		switch (result) {
 			// A finished ad gives a life back and continues the game. Skipped and failed ads both

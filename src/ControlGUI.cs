@@ -30,7 +30,7 @@ public partial class ControlGUI : MonoBehaviour
     public bool isButtonHit = false;
     private bool isHelpPowerupsTriggered = false;
     private bool isHelpChargeBarTriggered = false;
-    private Transform slots;
+    private Transform slot;
     private GameObject icon;
     public virtual void Awake()
     {
@@ -134,10 +134,10 @@ public partial class ControlGUI : MonoBehaviour
     {
         // Expects the notification data to be the button prefab and the sender to be a
         // FunctionsOfPowerup; anything else throws on the cast.
-        var props = (Transform)noti.data;
+        var buttonPrefab = (Transform)noti.data;
         var powerup = (FunctionsOfPowerup)noti.sender;
         SendWeaponAlert(powerup.gameObject);
-        GameObject newButton = NGUITools.AddChild(GameObject.Find("PowerupButtons"), props.gameObject);
+        GameObject newButton = NGUITools.AddChild(GameObject.Find("PowerupButtons"), buttonPrefab.gameObject);
         newButton.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
         // Lays out every child again, so the new button lands after the existing ones.
         SortButtons();
@@ -154,8 +154,8 @@ public partial class ControlGUI : MonoBehaviour
         Vector3 pos = Vector3.zero;
         for (int i = 0; i < slotCount; i++)
         {
-            slots = NGUITools.AddChild(slotHolder, slotPrefab.gameObject).transform;
-            slots.localPosition = pos;
+            slot = NGUITools.AddChild(slotHolder, slotPrefab.gameObject).transform;
+            slot.localPosition = pos;
             pos.x += 85;
         }
     }

@@ -79,23 +79,23 @@ public partial class ControlShoot : MonoBehaviour
 			touchStartPos = Input.mousePosition;
 			hit = default(RaycastHit);
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-			RaycastHit[] array = Physics.RaycastAll(ray, 100f);
-			if (array.Length > 0)
+			RaycastHit[] hits = Physics.RaycastAll(ray, 100f);
+			if (hits.Length > 0)
 			{
 				// Keeps the enemy whose screen position lies nearest the touch, so overlapping
 				// colliders resolve to the one the player aimed at.
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < hits.Length; i++)
 				{
 					if (hit.transform)
 					{
-						if (array[i].transform.gameObject.tag == "enemy" && (Camera.main.WorldToScreenPoint(array[i].transform.position) - (Vector3)touch.position).magnitude < (Camera.main.WorldToScreenPoint(hit.transform.position) - (Vector3)touch.position).magnitude)
+						if (hits[i].transform.gameObject.tag == "enemy" && (Camera.main.WorldToScreenPoint(hits[i].transform.position) - (Vector3)touch.position).magnitude < (Camera.main.WorldToScreenPoint(hit.transform.position) - (Vector3)touch.position).magnitude)
 						{
-							hit = array[i];
+							hit = hits[i];
 						}
 					}
-					else if (array[i].transform.gameObject.tag == "enemy")
+					else if (hits[i].transform.gameObject.tag == "enemy")
 					{
-						hit = array[i];
+						hit = hits[i];
 					}
 				}
 				// Each press gets its own number, so an older coroutine cannot close the release
@@ -122,11 +122,11 @@ public partial class ControlShoot : MonoBehaviour
 	/// Opens a 0.2 second window in which a release counts as a tap. Only the latest press may
 	/// close it.
 	/// </summary>
-	public virtual IEnumerator ListenForReleaseTap(int tc)
+	public virtual IEnumerator ListenForReleaseTap(int pressNumber)
 	{
 		isListeningForReleaseTap = true;
 		yield return new WaitForSeconds(0.2f);
-		if (tc == touchCount)
+		if (pressNumber == touchCount)
 		{
 			isListeningForReleaseTap = false;
 		}
@@ -152,10 +152,10 @@ public partial class ControlShoot : MonoBehaviour
 			// One laser per enemy; a tap on an enemy that already has one does nothing.
 			if (!functionsOfEnemy.connectedLaser)
 			{
-				Transform obj = Instantiate(laserShot);
-				((FunctionsOfLaser)obj.GetComponent(typeof(FunctionsOfLaser))).source = turretMain;
-				((FunctionsOfLaser)obj.GetComponent(typeof(FunctionsOfLaser))).target = hit.transform;
-				functionsOfEnemy.LaserHit(obj);
+				Transform laser = Instantiate(laserShot);
+				((FunctionsOfLaser)laser.GetComponent(typeof(FunctionsOfLaser))).source = turretMain;
+				((FunctionsOfLaser)laser.GetComponent(typeof(FunctionsOfLaser))).target = hit.transform;
+				functionsOfEnemy.LaserHit(laser);
 				MasterAudio.PlaySoundAndForget("laserShot", 1f);
 			}
 		}

@@ -5,7 +5,7 @@ public class FadeInLevel : UnityEngine.MonoBehaviour
 
     public UnityEngine.Texture2D theTexture;
 
-    private float StartTime;
+    private float startTime;
 
     public FadeInLevel()
     {
@@ -19,7 +19,7 @@ public class FadeInLevel : UnityEngine.MonoBehaviour
     public virtual void OnLevelWasLoaded()
     {
 
-        this.StartTime = UnityEngine.Time.time;
+        this.startTime = UnityEngine.Time.time;
         this.isFading = true;
     }
 
@@ -39,9 +39,9 @@ public class FadeInLevel : UnityEngine.MonoBehaviour
             UnityEngine.GUI.color = UnityEngine.Color.black;
             // Lerp clamps time to 0..1, so alpha falls from 1 to exactly 0 over one second; 0.25 s
             // gives 0.75.
-            UnityEngine.Color Black = UnityEngine.GUI.color;
-            Black.a = UnityEngine.Mathf.Lerp(1.0f, 0.0f, (UnityEngine.Time.time - this.StartTime));
-            UnityEngine.GUI.color = Black;
+            UnityEngine.Color color = UnityEngine.GUI.color;
+            color.a = UnityEngine.Mathf.Lerp(1.0f, 0.0f, (UnityEngine.Time.time - this.startTime));
+            UnityEngine.GUI.color = color;
 
             UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height), theTexture);
 

@@ -40,29 +40,29 @@ public class GenerateEnemies : MonoBehaviour
 	/// </summary>
 	public virtual float  GetMaxEnemyGroupHazard (){
 		var maxEnemyGroupHazard = 0f;
-		foreach (Transform enemy in enemyGroupsAll) {
-			if (((FunctionsOfEnemyGroups) enemy.GetComponent( typeof(FunctionsOfEnemyGroups) )).hazardOfEnemyGroup > maxEnemyGroupHazard)
-				maxEnemyGroupHazard = ((FunctionsOfEnemyGroups) enemy.GetComponent( typeof(FunctionsOfEnemyGroups) )).hazardOfEnemyGroup;
+		foreach (Transform group in enemyGroupsAll) {
+			if (((FunctionsOfEnemyGroups) group.GetComponent( typeof(FunctionsOfEnemyGroups) )).hazardOfEnemyGroup > maxEnemyGroupHazard)
+				maxEnemyGroupHazard = ((FunctionsOfEnemyGroups) group.GetComponent( typeof(FunctionsOfEnemyGroups) )).hazardOfEnemyGroup;
 		}
 		return maxEnemyGroupHazard ;
 	}
 	
 	public virtual float  GetMinEnemyGroupHazard (){
 		var minEnemyGroupHazard = GetMaxEnemyGroupHazard();
-		foreach (Transform enemy in enemyGroupsAll) {
-			if (((FunctionsOfEnemyGroups) enemy.GetComponent( typeof(FunctionsOfEnemyGroups) )).hazardOfEnemyGroup < minEnemyGroupHazard)
-				minEnemyGroupHazard = ((FunctionsOfEnemyGroups) enemy.GetComponent( typeof(FunctionsOfEnemyGroups) )).hazardOfEnemyGroup;
+		foreach (Transform group in enemyGroupsAll) {
+			if (((FunctionsOfEnemyGroups) group.GetComponent( typeof(FunctionsOfEnemyGroups) )).hazardOfEnemyGroup < minEnemyGroupHazard)
+				minEnemyGroupHazard = ((FunctionsOfEnemyGroups) group.GetComponent( typeof(FunctionsOfEnemyGroups) )).hazardOfEnemyGroup;
 		}
 		return minEnemyGroupHazard ;
 	}
 	
 	public virtual void  RefreshEnemyGroupsToGenerate (){
 		enemyGroupsToGenerate.Clear();
-		foreach (Transform enemy in enemyGroupsAll) {
+		foreach (Transform group in enemyGroupsAll) {
 			// Only groups below maxGroupHazard qualify. Sorting them ascending lets DrawEnemy give
 			// the most hazardous group the largest weight.
-			if (((FunctionsOfEnemyGroups) enemy.GetComponent( typeof(FunctionsOfEnemyGroups) )).hazardOfEnemyGroup < ControlWave.ins.maxGroupHazard)
-				{enemyGroupsToGenerate.Add (enemy);}
+			if (((FunctionsOfEnemyGroups) group.GetComponent( typeof(FunctionsOfEnemyGroups) )).hazardOfEnemyGroup < ControlWave.ins.maxGroupHazard)
+				{enemyGroupsToGenerate.Add (group);}
 		} 
 		enemyGroupsToGenerate = enemyGroupsToGenerate.OrderBy (group=> (((FunctionsOfEnemyGroups) group.GetComponent( typeof(FunctionsOfEnemyGroups) )).hazardOfEnemyGroup)).ToList();
     }
@@ -92,11 +92,11 @@ public class GenerateEnemies : MonoBehaviour
 					// Points on the 30-unit sphere are kept only if they lie within 35 of the
 					// camera and above y = -20. Any other point is redrawn.
 					if (Vector3.Distance (Camera.main.transform.position, position) < 35 && position.y > -20) {
-						var enemy = Instantiate (DrawEnemy ());
-						enemy.parent =	enemyHolder;
-						enemy.position = position;
-						hazardToGenerate -= CountHazardInGameObject (enemy);
-						ControlWave.ins.totalHazardToGenerate -= CountHazardInGameObject (enemy);
+						var group = Instantiate (DrawEnemy ());
+						group.parent =	enemyHolder;
+						group.position = position;
+						hazardToGenerate -= CountHazardInGameObject (group);
+						ControlWave.ins.totalHazardToGenerate -= CountHazardInGameObject (group);
 					}
 				}
 			}else if (enemyHolder.childCount == 0) {

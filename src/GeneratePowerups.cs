@@ -67,15 +67,15 @@ public class GeneratePowerups : MonoBehaviour
 		
 		if (powerupsToGenerate.Count != 0) {
 		// The integer Random.Range excludes its upper bound, so every index is valid.
-		var r01 = Random.Range(0, powerupsToGenerate.Count);
+		var drawnIndex = Random.Range(0, powerupsToGenerate.Count);
 		
 		var powerupsAreShowingOnScreenButtons = GameObject.Find("PowerupButtons").transform;
 		// Unity names instances "<name>(Clone)", which is how existing buttons and pickups are
 		// found here.
-		var powerupButtonOverlapping = powerupsAreShowingOnScreenButtons.Find(((FunctionsOfPowerup) powerupsToGenerate[r01].GetComponent( typeof(FunctionsOfPowerup) )).powerupButton.name + "(Clone)");
-		var powerupOverlapping = GameObject.Find(powerupsToGenerate[r01].name + "(Clone)");
+		var powerupButtonOverlapping = powerupsAreShowingOnScreenButtons.Find(((FunctionsOfPowerup) powerupsToGenerate[drawnIndex].GetComponent( typeof(FunctionsOfPowerup) )).powerupButton.name + "(Clone)");
+		var powerupOverlapping = GameObject.Find(powerupsToGenerate[drawnIndex].name + "(Clone)");
 		//if powerup is free then show powerup
-		return (!powerupButtonOverlapping && !powerupOverlapping)?(powerupsToGenerate[r01]):(null);
+		return (!powerupButtonOverlapping && !powerupOverlapping)?(powerupsToGenerate[drawnIndex]):(null);
 		
 		}else return null;
 	}

@@ -22,17 +22,17 @@ public class PositionGUI : MonoBehaviour
 	/// offsetY moves the object down.
 	/// </summary>
 	public virtual void  MoveToPosition (){
-		var dumVec = Vector3.zero;
+		var screenPoint = Vector3.zero;
 		// Screen.width/2 is integer division, so a width of 1081 gives 540.
-		if (posX == positionX.left) dumVec.x = 0;
-		else if (posX == positionX.center) dumVec.x = Screen.width/2;
-		else if (posX == positionX.right) dumVec.x = Screen.width;
+		if (posX == positionX.left) screenPoint.x = 0;
+		else if (posX == positionX.center) screenPoint.x = Screen.width/2;
+		else if (posX == positionX.right) screenPoint.x = Screen.width;
 		
-		if (posY == positionY.top) dumVec.y = Screen.height;
-		else if (posY == positionY.middle) dumVec.y = Screen.height/2;
-		else if (posY == positionY.bottom) dumVec.y = 0;
+		if (posY == positionY.top) screenPoint.y = Screen.height;
+		else if (posY == positionY.middle) screenPoint.y = Screen.height/2;
+		else if (posY == positionY.bottom) screenPoint.y = 0;
 		
-		transform.position = guiCamera.ScreenToWorldPoint(dumVec);
+		transform.position = guiCamera.ScreenToWorldPoint(screenPoint);
 		var position = transform.position;
 		position.x += offsetX;
 		position.y -= offsetY;

@@ -185,7 +185,7 @@ public class RoundTests : Play
 		Assert.False(ControlLevel.ins.isGameOver);
 
 		Post("ShowAdWindow");
-		Find("ButtonShowAd").GetComponent<ButtonShowAd>().AdCallbackhandler(ShowResult.Skipped);
+		Find("ButtonShowAd").GetComponent<ButtonShowAd>().AdCallbackHandler(ShowResult.Skipped);
 		Assert.True(ControlLevel.ins.isGameOver);
 		Assert.Equal(1, Time.timeScale);
 	}
