@@ -20,11 +20,7 @@ public class ControlKeys : MonoBehaviour
                 Application.Quit();
             else
             { // Se está no jogo em si, volta para o menu principal.
-                PlayerPrefs.SetInt("killed", ControlLevel.ins.killed);
-                int localHighScore = PlayerPrefs.GetInt("highScore");
-                int localScore = ControlLevel.ins.score;
-                if (localScore > localHighScore)
-                    PlayerPrefs.SetInt("highScore", localScore);
+                ControlLevel.ins.SaveScore();
                 NotificationCenter.DefaultCenter().PostNotification(this, "Resume");
                 NotificationCenter.DefaultCenter().PostNotification(this, "StartFadeOut", "main_menu");
             }
